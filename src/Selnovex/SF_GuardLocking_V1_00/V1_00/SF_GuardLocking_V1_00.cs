@@ -218,7 +218,7 @@ public class SF_GuardLocking_V1_00
             InternalState1 = InternalState;
             InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(Convert.ToBoolean(InternalS_GuardLock ? 1 : 0))) || (!(Convert.ToBoolean(InternalS_GuardMonitoring ? 1 : 0)))), __CONST_WORD_49156, InternalState1);
         }
-        Ready = (InternalState == __CONST_WORD_0) ^ (Main.__CONST_BOOL_1);
+        Ready = (InternalState == __CONST_WORD_0) ^ (__CONST_BOOL_1);
         S_GuardLocked = (InternalState == __CONST_WORD_32768);
         S_UnlockGuard = ((InternalState == __CONST_WORD_32786) || (InternalState == __CONST_WORD_32787));
         Error = ((InternalState & __CONST_WORD_49152) == __CONST_WORD_49152);
