@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Guard locking safety function block: keeps a monitored guard locked while the
 /// safety function is active, handles unlock requests, resets and reports diagnostics.
@@ -136,9 +134,9 @@ public class SF_GuardLocking_V1_00
 
             InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((Q_R_TRIG_Reset || (InternalS_StartReset))) && (InternalS_GuardMonitoring) && (InternalS_GuardLock), __CONST_WORD_32768, __CONST_WORD_32769);
             InternalState1 = InternalState;
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(Convert.ToBoolean(InternalS_GuardLock ? 1 : 0))) || (!(Convert.ToBoolean(InternalS_GuardMonitoring ? 1 : 0)))), __CONST_WORD_32785, InternalState1);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(InternalS_GuardLock)) || (!(InternalS_GuardMonitoring))), __CONST_WORD_32785, InternalState1);
             InternalState1 = InternalState;
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((((Reset ? 1 : 0) == (1))) && (!(Convert.ToBoolean(Q_R_TRIG_Reset ? 1 : 0))) && (!(Convert.ToBoolean(InternalS_StartReset ? 1 : 0)))), __CONST_WORD_49153, InternalState1);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((Reset) && (!(Q_R_TRIG_Reset)) && (!(InternalS_StartReset))), __CONST_WORD_49153, InternalState1);
         }
         else if (InternalState == __CONST_WORD_49153)
         {
@@ -152,9 +150,9 @@ public class SF_GuardLocking_V1_00
 
             InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((InternalS_GuardMonitoring) && (InternalS_GuardLock)), __CONST_WORD_32771, __CONST_WORD_32785);
             InternalState1 = InternalState;
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((((InternalS_SafetyActive ? 1 : 0) == (1))) && (((UnlockRequest ? 1 : 0) == (1))) || (!(Convert.ToBoolean(InternalS_GuardMonitoring ? 1 : 0)))), __CONST_WORD_32786, InternalState1);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((InternalS_SafetyActive) && (UnlockRequest) || (!(InternalS_GuardMonitoring))), __CONST_WORD_32786, InternalState1);
             InternalState1 = InternalState;
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(Convert.ToBoolean(InternalS_SafetyActive ? 1 : 0))) && ((!(Convert.ToBoolean(InternalS_GuardMonitoring ? 1 : 0))) || (!(Convert.ToBoolean(InternalS_GuardLock ? 1 : 0))))), __CONST_WORD_49156, InternalState1);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(InternalS_SafetyActive)) && ((!(InternalS_GuardMonitoring)) || (!(InternalS_GuardLock)))), __CONST_WORD_49156, InternalState1);
         }
         else if (InternalState == __CONST_WORD_32771)
         {
@@ -162,15 +160,15 @@ public class SF_GuardLocking_V1_00
 
             InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((Q_R_TRIG_Reset || (InternalS_AutoReset))), __CONST_WORD_32768, __CONST_WORD_32771);
             InternalState1 = InternalState;
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(Convert.ToBoolean(InternalS_GuardMonitoring ? 1 : 0))) || (!(Convert.ToBoolean(InternalS_GuardLock ? 1 : 0)))), __CONST_WORD_32785, InternalState1);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(InternalS_GuardMonitoring)) || (!(InternalS_GuardLock))), __CONST_WORD_32785, InternalState1);
             InternalState1 = InternalState;
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((((Reset ? 1 : 0) == (1))) && (!(Convert.ToBoolean(Q_R_TRIG_Reset ? 1 : 0))) && (!(Convert.ToBoolean(InternalS_AutoReset ? 1 : 0)))), __CONST_WORD_49155, InternalState1);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((Reset) && (!(Q_R_TRIG_Reset)) && (!(InternalS_AutoReset))), __CONST_WORD_49155, InternalState1);
         }
         else if (InternalState == __CONST_WORD_32786)
         {
             /*ACTION*/
 
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(Convert.ToBoolean(InternalS_SafetyActive ? 1 : 0))) && (!(Convert.ToBoolean(InternalS_GuardMonitoring ? 1 : 0)))), __CONST_WORD_49156, __CONST_WORD_32786);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(InternalS_SafetyActive)) && (!(InternalS_GuardMonitoring))), __CONST_WORD_49156, __CONST_WORD_32786);
             InternalState1 = InternalState;
             InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(InternalS_GuardMonitoring, __CONST_WORD_32787, InternalState1);
         }
@@ -202,7 +200,7 @@ public class SF_GuardLocking_V1_00
             InternalState1 = InternalState;
             InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(InternalS_SafetyActive, InternalState1, __CONST_WORD_49156);
             InternalState1 = InternalState;
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((((Reset ? 1 : 0) == (1))) && (!(Convert.ToBoolean(Q_R_TRIG_Reset ? 1 : 0)))), __CONST_WORD_49154, InternalState1);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((Reset) && (!(Q_R_TRIG_Reset))), __CONST_WORD_49154, InternalState1);
         }
         else if (InternalState == __CONST_WORD_49154)
         {
@@ -216,7 +214,7 @@ public class SF_GuardLocking_V1_00
 
             InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((Q_R_TRIG_UnlockRequest) && (InternalS_SafetyActive)), __CONST_WORD_32787, __CONST_WORD_32768);
             InternalState1 = InternalState;
-            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(Convert.ToBoolean(InternalS_GuardLock ? 1 : 0))) || (!(Convert.ToBoolean(InternalS_GuardMonitoring ? 1 : 0)))), __CONST_WORD_49156, InternalState1);
+            InternalState = /*FUNC_CALL ACTF*/ACTF.__ACTF(((!(InternalS_GuardLock)) || (!(InternalS_GuardMonitoring))), __CONST_WORD_49156, InternalState1);
         }
         Ready = (InternalState == __CONST_WORD_0) ^ (__CONST_BOOL_1);
         S_GuardLocked = (InternalState == __CONST_WORD_32768);
